@@ -39,6 +39,15 @@ namespace MetaSearchEngine
         public static int pagenum=1;
         public int pageNum = 1;
 
+        /// <summary>
+        /// GB2312 and GBK are code-page encodings that .NET knows only once their provider is
+        /// registered, so it is registered before the first keyword or page is encoded.
+        /// </summary>
+        static SearchActionObject()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         public SearchActionObject(string keyword,int pageNum)
         {
             this.keyword = keyword;
