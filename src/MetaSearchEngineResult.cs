@@ -134,6 +134,18 @@ namespace MetaSearchEngine
         private long resultCount;
         private List<SearchResultEntry> resultEntryList;
 
+        public string WebPageSourceCode
+        {
+            get { return webPageSourceCode; }
+            set { webPageSourceCode = value; }
+        }
+
+        public long ResultCount
+        {
+            get { return resultCount; }
+            set { resultCount = value; }
+        }
+
         public List<SearchResultEntry> ResultEntryList
         {
             get { return resultEntryList; }

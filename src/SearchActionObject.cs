@@ -1143,18 +1143,15 @@ namespace MetaSearchEngine
         #region 获取百度博客搜索结果
         public void GetBaiduBlogResultPage()
         {
-            // The first request has no pn, and the loop then requests pn=00, 10, 20 and so on.
-            // Since pn=00 is the same page as the first request, page one is fetched twice.
+            // The loop requests pn=00, 10, 20 and so on, one request per page.
             string url = "http://blogsearch.baidu.com/s?&rn=100&tn=baidublog&pba=1%7C2%7C4%7C8&sst=0&blc=1&wd=" + keyword_gbk;
-            string pageSource = GetHttpPageSourceCode(url, "gb2312");
+            string pageSource = "";
             for (int page = 0; page < pageNum; page++)
             {
                 // The page number followed by "0" gives a step of 10: page 3 becomes "30".
                 pageSource += GetHttpPageSourceCode(url + "&pn=" + page.ToString() + "0", "gb2312");
             }
-            // This pattern has no group named resultNum, so GetResultNum always finds an empty
-            // value here and the total is 0.
-            long totalNum = GetResultNum(pageSource, "网页约?(.*?)篇");
+            long totalNum = GetResultNum(pageSource, "网页约?(?<resultNum>.*?)篇");
             List<string> list = new List<string>(GetEachEntry(pageSource,
                 "(?is)<li class=\\x22d\\x22 (?<entry>.*?)</li>"));
             metaSearchResult.BaiduBlogResult = new SearchEngineResult(pageSource, totalNum);
@@ -1199,13 +1196,10 @@ namespace MetaSearchEngine
             {
                 pageSource += GetHttpPageSourceCode(url + "&start=" + page.ToString() + "0", "utf-8");
             }
-            long totalNum = GetResultNum(pageSource, "网页约?(.*?)篇");
+            long totalNum = GetResultNum(pageSource, "网页约?(?<resultNum>.*?)篇");
             List<string> list = new List<string>(GetEachEntry(pageSource,
                 "(?is)<h3>(?<entry>.*?)</a></span>"));
-            // The result is stored in YahooSearchEngineResult, so a run that includes Yahoo and
-            // this site keeps whichever finishes last. YoudaoSearchEngineResult is not filled
-            // here.
-            metaSearchResult.YahooSearchEngineResult = new SearchEngineResult(pageSource, totalNum);
+            metaSearchResult.YoudaoSearchEngineResult = new SearchEngineResult(pageSource, totalNum);
             for (int i = 0; i < list.Count; i++)
             {
                 string sourceTime = GetEntryTime(list[i],
@@ -1220,7 +1214,7 @@ namespace MetaSearchEngine
                 string theBrowseNum = "";
                 string theReplyNum = "";
 
-                metaSearchResult.YahooSearchEngineResult.ResultEntryList.Add(
+                metaSearchResult.YoudaoSearchEngineResult.ResultEntryList.Add(
                     new SearchResultEntry(
                     sourceTime,
                     theTitle,
@@ -1245,7 +1239,7 @@ namespace MetaSearchEngine
             {
                 pageSource += GetHttpPageSourceCode(url + "&pg=" + (page + 1).ToString(), "gb2312");
             }
-            long totalNum = GetResultNum(pageSource, "网页约?(.*?)篇");
+            long totalNum = GetResultNum(pageSource, "网页约?(?<resultNum>.*?)篇");
             List<string> list = new List<string>(GetEachEntry(pageSource,
                  "(?is)<li><h3>(?<entry>.*?)</span></span></div>"));
             metaSearchResult.SousouEngineResult = new SearchEngineResult(pageSource, totalNum);
