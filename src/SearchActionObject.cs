@@ -332,12 +332,13 @@ namespace MetaSearchEngine
             string referer = match.Groups[0].Value.ToString();
             httpRequest.Referer = referer;
             httpRequest.Method = "GET";
+            HttpWebResponse httpResponse = null;
             try
             {
                 // Timeout is in milliseconds, so 100000 means 100 seconds per page. A timeout ends
                 // up in the catch block below and yields an empty page.
                 httpRequest.Timeout = 100000;//httpweb请求超时时间为100秒
-                HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
+                httpResponse = (HttpWebResponse)httpRequest.GetResponse();
 
                 Stream stream = httpResponse.GetResponseStream();
                 switch (codeType)
@@ -397,6 +398,9 @@ namespace MetaSearchEngine
             }
             catch
             {
+                // A body that fails to read or unzip still releases its connection.
+                if (httpResponse != null)
+                    httpResponse.Close();
                 strWebData = "";
                 return "";
             }
@@ -650,13 +654,12 @@ namespace MetaSearchEngine
                 string pattern = @"http://(\S+)/(\S.*?)\b";
                 MatchCollection matches = Regex.Matches(str, pattern,
                                           System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-                foreach (Match match in matches)
+                // Each match is wrapped at its own place, last first, so the earlier indexes stay valid.
+                for (int j = matches.Count - 1; j >= 0; j--)
                 {
+                    Match match = matches[j];
                     string temp = "<a href=" + '"' + match + '"' + "target=" + '"' + "_blank" + '"' + ">" + match + "</a>";
-                    // Replace hits every occurrence, so a URL that appears twice gets wrapped on
-                    // the first pass. A later match of the same URL then wraps inside the existing
-                    // anchor again.
-                    str = str.Replace(match.ToString(), temp);
+                    str = str.Remove(match.Index, match.Length).Insert(match.Index, temp);
                 }
             }
             return str;
@@ -1113,10 +1116,9 @@ namespace MetaSearchEngine
                    string maohao = GetEntryAuthor(thesimpleAbstract, "(?<author>@.*?)：");
                    string temp = "<a href=" + '"' + theReplyAbstractLink + '"' + "target=" + '"' + "_blank" + '"' + ">" + maohao + "</a>";
                    
-                   // If no @name is found, maohao is "". Replace then throws on an empty search
-                   // string, so an abstract without a "@...：" prefix ends this method with an
-                   // exception.
-                   thesimpleAbstract = thesimpleAbstract.Replace(maohao, temp);
+                   // Without a "@...：" prefix maohao is "" and the abstract stays as it is.
+                   if (maohao != "")
+                       thesimpleAbstract = thesimpleAbstract.Replace(maohao, temp);
                 }
                 string theAuthor = GetEntryAuthor(list[i], @"<IMG title=(?<author>.*?) dynamic-");
                 string theLink = GetEntryLink(list[i], "\\x22(?<link>.*?)\\x22><IMG title");

@@ -205,11 +205,15 @@ namespace MetaSearchEngine.Tests
                 "<DIV class=head_pic><A href=\"http://t.sina.com.cn/xiaohong\"><IMG title=小红 dynamic-src=\"b.jpg\"></A></DIV>\n" +
                 "<p><a href=\"http://t.sina.com.cn/xiaohong\">小红</a>：转发 http://sinaurl.cn/abc 看看</p>\n" +
                 "<A href=\"http://t.sina.com.cn/1000000004\">@小刚：元搜索把结果合并 <SPAN class=\"source_att MIB_linkbl\"><a>原文转发<em>(12)</em></a> <a>原文评论(3)</a></SPAN></A>\n" +
-                "<CITE><A href=\"#\"><STRONG>5分钟前</STRONG></A></CITE> <cite><a href=\"#\" target=\"_blank\">iPhone客户端</a></cite></div>\n<DIV class=rt>\n";
+                "<CITE><A href=\"#\"><STRONG>5分钟前</STRONG></A></CITE> <cite><a href=\"#\" target=\"_blank\">iPhone客户端</a></cite></div>\n<DIV class=rt>\n" +
+                "<DIV class=head_pic><A href=\"http://t.sina.com.cn/xiaogang\"><IMG title=小刚 dynamic-src=\"c.jpg\"></A></DIV>\n" +
+                "<p><a href=\"http://t.sina.com.cn/xiaogang\">小刚</a>：转发</p>\n" +
+                "<A href=\"http://t.sina.com.cn/1000000005\">没有署名的原文 <SPAN class=\"source_att MIB_linkbl\"><a>原文转发(1)</a></SPAN></A>\n" +
+                "<CITE><A href=\"#\"><STRONG>30秒前</STRONG></A></CITE> <strong>来自</strong>新浪微博</div>\n<DIV class=rt>\n";
 
             SearchEngineResult result = Search("元搜索", "新浪微博").SinaMicroBlogResult;
 
-            Assert.Equal(new[] { "http://t.sina.com.cn/xiaoming", "http://t.sina.com.cn/xiaohong" }, result.ResultEntryList.Select(e => e.Link));
+            Assert.Equal(new[] { "http://t.sina.com.cn/xiaoming", "http://t.sina.com.cn/xiaohong", "http://t.sina.com.cn/xiaogang" }, result.ResultEntryList.Select(e => e.Link));
             SearchResultEntry post = result.ResultEntryList[0];
             Assert.Equal(DateTime.Today.ToShortDateString() + " 10:30", post.Time);
             Assert.Equal("今天试了元搜索", post.Title);
@@ -224,6 +228,7 @@ namespace MetaSearchEngine.Tests
             Assert.Equal("iPhone客户端", forward.Source);
             Assert.Equal("12", forward.BrowseNum);
             Assert.Equal("3", forward.ReplyNum);
+            Assert.Equal("没有署名的原文", result.ResultEntryList[2].AbstractContent);
         }
 
         [Fact]
