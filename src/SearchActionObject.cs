@@ -329,8 +329,7 @@ namespace MetaSearchEngine
             // Every pattern below was written against those pages.
             httpRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 5.0; .NET CLR 1.1.4322; .NET CLR 2.0.50215;)";
             Match match = Regex.Match(url, "(http://).[^/]*[?=/]", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            string referer = match.Groups[0].Value.ToString();
-            httpRequest.Referer = referer;
+            httpRequest.Referer = match.Groups[0].Value;
             httpRequest.Method = "GET";
             HttpWebResponse httpResponse = null;
             try
@@ -352,8 +351,7 @@ namespace MetaSearchEngine
                             encoding = Encoding.Default;
                             string contenttypestr = httpResponse.ContentType.ToLower();
                             Match charsetmatch = Regex.Match(contenttypestr, "(?<=charset=)([^<]*)*", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-                            string tempstr = charsetmatch.ToString();
-                            encoding = Encoding.GetEncoding(tempstr);
+                            encoding = Encoding.GetEncoding(charsetmatch.ToString());
                         }
                         catch
                         {
@@ -458,8 +456,7 @@ namespace MetaSearchEngine
         {
 
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
-            string ss = reg.Match(sourceCode).Groups[1].Value.Trim();
-            return long.Parse(ss);
+            return long.Parse(reg.Match(sourceCode).Groups[1].Value.Trim());
 
 
 
@@ -899,8 +896,7 @@ namespace MetaSearchEngine
             string pageSource = "";
             for (int page = 0; page < pageNum; page++)
             {
-                int num = page * 100;
-                pageSource += GetHttpPageSourceCode(url + "&pn=" + (num).ToString(), "gb2312");
+                pageSource += GetHttpPageSourceCode(url + "&pn=" + (page * 100).ToString(), "gb2312");
             }
             long totalNum = GetResultNum(pageSource, "找到相关新闻约(?<resultNum>.*?)篇");
             List<string> list = new List<string>(GetEachEntry(pageSource, "(?is)<table cellspacing=0 cellpadding=2>(?<entry>.*?)</td></tr></table><br>"));
@@ -1006,9 +1002,7 @@ namespace MetaSearchEngine
             string pageSource = "";
             for (int page = 0; page < pageNum; page++)
             {
-                int num = page * 100;
-                string getString = url + "&start=" + num.ToString();
-                pageSource += GetHttpPageSourceCode(getString, "auto");
+                pageSource += GetHttpPageSourceCode(url + "&start=" + (page * 100).ToString(), "auto");
              
             }
             long totalNum = GetResultNum(pageSource, "找到约(?<resultNum>.*?)条结果");
@@ -1019,11 +1013,11 @@ namespace MetaSearchEngine
             long totalNum2 = 0;
             if (totalNum != 0)
             {
-                totalNum2 = (long)totalNum;
+                totalNum2 = totalNum;
             }
             if (totalNum1 != 0)
             {
-                totalNum2 = (long)totalNum1;
+                totalNum2 = totalNum1;
             }
           
             List<string> list = new List<string>(GetEachEntry(pageSource, "<h3\\sclass=\\x22r\\x22>(?<entry>.*?)<br></div></li>"));
