@@ -417,17 +417,17 @@ namespace MetaSearchEngine
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
             try
             {
-                string ss = reg.Match(sourceCode).Groups["resultNum"].Value.Replace(",", "").Trim();
+                string resultNum = reg.Match(sourceCode).Groups["resultNum"].Value.Replace(",", "").Trim();
                 //缺点：数据量很大的时候，搜索结果总数出现亿级显示，如“约29亿”，返回值会为0 
                 //辅助方法，“亿/万”级替换0
-                if (ss.EndsWith("万")) ss = ss.Replace("万", "0000");
-                if (ss.EndsWith("亿")) ss = ss.Replace("亿", "00000000");
+                if (resultNum.EndsWith("万")) resultNum = resultNum.Replace("万", "0000");
+                if (resultNum.EndsWith("亿")) resultNum = resultNum.Replace("亿", "00000000");
 
                 // After expansion any 亿 or 万 left in the middle is dropped, e.g. "3亿5000万" first
                 // becomes "3亿50000000", then "350000000".
-                ss = ss.Replace("亿", "");
-                ss = ss.Replace("万", "");
-                return long.Parse(ss);
+                resultNum = resultNum.Replace("亿", "");
+                resultNum = resultNum.Replace("万", "");
+                return long.Parse(resultNum);
 
             }
             catch
@@ -514,14 +514,14 @@ namespace MetaSearchEngine
         /// <returns></returns>
         private string GetEntryAbstract(string sourceCode, string pattern)
         {
-            string linkAbstract = "";
+            string abstractContent = "";
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
             MatchCollection matches = reg.Matches(sourceCode);
             if (matches.Count == 0)
-                linkAbstract = "";
+                abstractContent = "";
             else
-                linkAbstract = Util.FilterHTMLTag(matches[0].Groups["abstract"].Value).Trim();
-            return linkAbstract;
+                abstractContent = Util.FilterHTMLTag(matches[0].Groups["abstract"].Value).Trim();
+            return abstractContent;
         }
         #endregion
         #region 解析搜索结果条目——标题
@@ -533,14 +533,14 @@ namespace MetaSearchEngine
         /// <returns></returns>
         private string GetEntryTitle(string sourceCode, string pattern)
         {
-            string linkAbstract = "";
+            string titleAbstract = "";
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
             MatchCollection matches = reg.Matches(sourceCode);
             if (matches.Count == 0)
-                linkAbstract = "";
+                titleAbstract = "";
             else
-                linkAbstract = Util.FilterHTMLTag(matches[0].Groups["title"].Value).Trim();
-            return linkAbstract;
+                titleAbstract = Util.FilterHTMLTag(matches[0].Groups["title"].Value).Trim();
+            return titleAbstract;
         }
         #endregion
         #region 解析搜索结果条目——转发数
@@ -552,14 +552,14 @@ namespace MetaSearchEngine
         /// <returns></returns>
         private string GetEntrySameNum(string sourceCode, string pattern)
         {
-            string linkAbstract = "";
+            string sameNumAbstract = "";
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
             MatchCollection matches = reg.Matches(sourceCode);
             if (matches.Count == 0)
-                linkAbstract = "";
+                sameNumAbstract = "";
             else
-                linkAbstract = Util.FilterHTMLTag(matches[0].Groups["sameNum"].Value).Trim();
-            return linkAbstract;
+                sameNumAbstract = Util.FilterHTMLTag(matches[0].Groups["sameNum"].Value).Trim();
+            return sameNumAbstract;
         }
         #endregion
         #region 解析搜索结果条目——来源
@@ -571,15 +571,15 @@ namespace MetaSearchEngine
         /// <returns></returns>
         private string GetEntrySource(string sourceCode, string pattern)
         {
-            string linkAbstract = "";
+            string sourceAbstract = "";
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
             MatchCollection matches = reg.Matches(sourceCode);
             if (matches.Count == 0)
-                linkAbstract = "";
+                sourceAbstract = "";
             else
-                linkAbstract = Util.FilterHTMLTag(matches[0].Groups["source"].Value).Trim();
+                sourceAbstract = Util.FilterHTMLTag(matches[0].Groups["source"].Value).Trim();
 
-            return linkAbstract;
+            return sourceAbstract;
         }
         #endregion
         #region 解析搜索结果条目——作者
@@ -591,14 +591,14 @@ namespace MetaSearchEngine
         /// <returns></returns>
         private string GetEntryAuthor(string sourceCode, string pattern)
         {
-            string linkAbstract = "";
+            string authorAbstract = "";
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
             MatchCollection matches = reg.Matches(sourceCode);
             if (matches.Count == 0)
-                linkAbstract = "";
+                authorAbstract = "";
             else
-                linkAbstract = Util.FilterHTMLTag(matches[0].Groups["author"].Value).Trim();
-            return linkAbstract;
+                authorAbstract = Util.FilterHTMLTag(matches[0].Groups["author"].Value).Trim();
+            return authorAbstract;
         }
         #endregion
         #region 解析搜索结果条目——浏览数
@@ -610,14 +610,14 @@ namespace MetaSearchEngine
         /// <returns></returns>
         private string GetEntryBrowseNum(string sourceCode, string pattern)
         {
-            string linkAbstract = "";
+            string browseNumAbstract = "";
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
             MatchCollection matches = reg.Matches(sourceCode);
             if (matches.Count == 0)
-                linkAbstract = "";
+                browseNumAbstract = "";
             else
-                linkAbstract = Util.FilterHTMLTag(matches[0].Groups["browseNum"].Value).Trim();
-            return linkAbstract;
+                browseNumAbstract = Util.FilterHTMLTag(matches[0].Groups["browseNum"].Value).Trim();
+            return browseNumAbstract;
         }
         #endregion
         #region 解析搜索结果条目——回复数
@@ -629,14 +629,14 @@ namespace MetaSearchEngine
         /// <returns></returns>
         private string GetEntryReplyNum(string sourceCode, string pattern)
         {
-            string linkAbstract = "";
+            string replyNumAbstract = "";
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
             MatchCollection matches = reg.Matches(sourceCode);
             if (matches.Count == 0)
-                linkAbstract = "";
+                replyNumAbstract = "";
             else
-                linkAbstract = Util.FilterHTMLTag(matches[0].Groups["replyNum"].Value).Trim();
-            return linkAbstract;
+                replyNumAbstract = Util.FilterHTMLTag(matches[0].Groups["replyNum"].Value).Trim();
+            return replyNumAbstract;
         }
         #endregion
         #region 解析搜索结果条目——新浪微博正则表达式转化
@@ -655,8 +655,8 @@ namespace MetaSearchEngine
                 for (int j = matches.Count - 1; j >= 0; j--)
                 {
                     Match match = matches[j];
-                    string temp = "<a href=" + '"' + match + '"' + "target=" + '"' + "_blank" + '"' + ">" + match + "</a>";
-                    str = str.Remove(match.Index, match.Length).Insert(match.Index, temp);
+                    string anchor = "<a href=" + '"' + match + '"' + "target=" + '"' + "_blank" + '"' + ">" + match + "</a>";
+                    str = str.Remove(match.Index, match.Length).Insert(match.Index, anchor);
                 }
             }
             return str;
@@ -740,15 +740,15 @@ namespace MetaSearchEngine
         #region 获取搜狗搜索结果
         private void GetSogouResultPage()
         {
-            // This local value hides the static field of the same name. Each page that yields
-            // entries while fewer than 105 have been collected raises the loop bound by one.
+            // Each page that yields entries while fewer than 105 have been collected raises the
+            // loop bound by one through morePages.
             // Paging therefore continues until a page is empty or 105 entries are reached, beyond
             // the pageNum requested.
-            int pagenum = 0;
+            int morePages = 0;
             string pageSource = "";
             List<string> lists = new List<string>();
             string url = "http://www.sogou.com/web?&num=100&query=" + keyword_gbk;
-            for (int i = 0; i < pageNum + pagenum; i++)
+            for (int i = 0; i < pageNum + morePages; i++)
             {
                 // Each page is parsed on its own and then collected into lists, because pageSource
                 // is overwritten on every pass.
@@ -762,7 +762,7 @@ namespace MetaSearchEngine
                 }
                 if (lists.Count < 105 && list.Count > 0)
                 {
-                    pagenum++;
+                    morePages++;
                 }
             }
             // SogouSearchEngineResult is never replaced here. Entries are appended to whatever
@@ -1005,24 +1005,24 @@ namespace MetaSearchEngine
                 pageSource += GetHttpPageSourceCode(url + "&start=" + (page * 100).ToString(), "auto");
              
             }
-            long totalNum = GetResultNum(pageSource, "找到约(?<resultNum>.*?)条结果");
+            long simplifiedTotalNum = GetResultNum(pageSource, "找到约(?<resultNum>.*?)条结果");
             // The page may report its count in Simplified or Traditional Chinese wording. When
             // both parse to a non-zero value, the Traditional one wins because it is assigned
             // last.
-            long totalNum1 = GetResultNum(pageSource, "約有(?<resultNum>.*?)項結果");
-            long totalNum2 = 0;
-            if (totalNum != 0)
+            long traditionalTotalNum = GetResultNum(pageSource, "約有(?<resultNum>.*?)項結果");
+            long totalNum = 0;
+            if (simplifiedTotalNum != 0)
             {
-                totalNum2 = totalNum;
+                totalNum = simplifiedTotalNum;
             }
-            if (totalNum1 != 0)
+            if (traditionalTotalNum != 0)
             {
-                totalNum2 = totalNum1;
+                totalNum = traditionalTotalNum;
             }
           
             List<string> list = new List<string>(GetEachEntry(pageSource, "<h3\\sclass=\\x22r\\x22>(?<entry>.*?)<br></div></li>"));
            
-            metaSearchResult.GoogleSearchEngineResult = new SearchEngineResult(pageSource, totalNum2);
+            metaSearchResult.GoogleSearchEngineResult = new SearchEngineResult(pageSource, totalNum);
             
             for (int i = 0; i < list.Count; i++)
             {
@@ -1086,9 +1086,9 @@ namespace MetaSearchEngine
                 }
                 else if (sourceTime.EndsWith("秒前"))
                 {
-                    string minutestr = sourceTime.Substring(0, sourceTime.Length - 2);
-                    int minute1 = Convert.ToInt32(minutestr);
-                    TimeSpan timespan = new TimeSpan(0, 0, 0, minute1);
+                    string secondstr = sourceTime.Substring(0, sourceTime.Length - 2);
+                    int second = Convert.ToInt32(secondstr);
+                    TimeSpan timespan = new TimeSpan(0, 0, 0, second);
                     sourceTime = DateTime.Now.Subtract(timespan).ToString();
                 }
                 else
@@ -1105,14 +1105,14 @@ namespace MetaSearchEngine
                 {
                     thesimpleAbstract = AddLink(thesimpleAbstract);
                    string theReplyAbstractLink = GetEntryLink(list[i], @"(?<link>http://t.sina.com.cn/\d{10})");
-                   // maohao is the "@name" that comes before the full-width colon in the quoted
-                   // text. It is linked to the quoted author's page.
-                   string maohao = GetEntryAuthor(thesimpleAbstract, "(?<author>@.*?)：");
-                   string temp = "<a href=" + '"' + theReplyAbstractLink + '"' + "target=" + '"' + "_blank" + '"' + ">" + maohao + "</a>";
+                   // quotedAuthor is the "@name" that comes before the full-width colon in the
+                   // quoted text. It is linked to the quoted author's page.
+                   string quotedAuthor = GetEntryAuthor(thesimpleAbstract, "(?<author>@.*?)：");
+                   string anchor = "<a href=" + '"' + theReplyAbstractLink + '"' + "target=" + '"' + "_blank" + '"' + ">" + quotedAuthor + "</a>";
                    
-                   // Without a "@...：" prefix maohao is "" and the abstract stays as it is.
-                   if (maohao != "")
-                       thesimpleAbstract = thesimpleAbstract.Replace(maohao, temp);
+                   // Without a "@...：" prefix quotedAuthor is "" and the abstract stays as it is.
+                   if (quotedAuthor != "")
+                       thesimpleAbstract = thesimpleAbstract.Replace(quotedAuthor, anchor);
                 }
                 string theAuthor = GetEntryAuthor(list[i], @"<IMG title=(?<author>.*?) dynamic-");
                 string theLink = GetEntryLink(list[i], "\\x22(?<link>.*?)\\x22><IMG title");
