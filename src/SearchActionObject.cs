@@ -903,8 +903,6 @@ namespace MetaSearchEngine
             metaSearchResult.BaiduNewsResult = new SearchEngineResult(pageSource, totalNum);
             for (int i = 0; i < list.Count; i++)
             {
-                string theFileSize = "";
-                string theAuthorUrl = "";
                 string theAuthor = "";
 
                 string sourceTime = GetEntryTime(list[i], "\\d{4}-\\d{1,2}-\\d{1,2}\\s\\d{1,2}:\\d{1,2}:\\d{1,2}");
@@ -914,26 +912,24 @@ namespace MetaSearchEngine
                 string theLink = GetEntryLink(list[i], "<a href=\\x22(?<link>.*?)\\x22\\s|<a\\nhref=\\x22(?<link>.*?)\\x22\\s");
                 string theAbstract = GetEntryAbstract(list[i], "(?is)<font size=-1>(?<abstract>.*?)</font>\\s");
                 string theSameNum = GetEntrySameNum(list[i], "<font color=\\x22#7a77c8\\x22>(?<sameNum>\\d+)条相同新闻<");
-                // Two variables differ only in case. SourceFrom is the fixed site name, and
-                // sourceFrom is the outlet text parsed from the entry.
-                string SourceFrom = "百度新闻";
-                string sourceFrom = GetEntrySource(list[i], "(?is)<font color=#666666> <nobr>(?<source>.*?)?\\s");
+                string sourceFrom = "百度新闻";
+                string theSource = GetEntrySource(list[i], "(?is)<font color=#666666> <nobr>(?<source>.*?)?\\s");
                 string theBrowseNum = "";
                 string theReplyNum = "";
 
-                // This call passes its arguments in a different order from the other sites, with
-                // the same-news count in the fifth position and the parsed outlet in the seventh.
+                // The same-news count fills the fifth position, which the other sites leave empty,
+                // and the parsed outlet the seventh.
                 metaSearchResult.BaiduNewsResult.ResultEntryList.Add(
                     new SearchResultEntry(sourceTime,
                                           theTitle,
                                           theLink,
                                           theAbstract,
                                           theSameNum,
-                                          SourceFrom,
                                           sourceFrom,
-                                          theFileSize,
-                                          theAuthorUrl,
-                                          theAuthor));
+                                          theSource,
+                                          theAuthor,
+                                          theBrowseNum,
+                                          theReplyNum));
             }
         }
         #endregion
