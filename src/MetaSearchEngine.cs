@@ -80,7 +80,7 @@ namespace MetaSearchEngine
 		{
 			string filterPattern = @"<[^>]*>";
 			// A new Regex is built on every call.
-			Regex filterRegex = new System.Text.RegularExpressions.Regex(filterPattern);
+			Regex filterRegex = new Regex(filterPattern);
 			return filterRegex.Replace(initialString, "");
 		}
 	}

@@ -328,7 +328,7 @@ namespace MetaSearchEngine
             // A browser user-agent is sent so that the sites serve their normal HTML result pages.
             // Every pattern below was written against those pages.
             httpRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 5.0; .NET CLR 1.1.4322; .NET CLR 2.0.50215;)";
-            Match match = Regex.Match(url, "(http://).[^/]*[?=/]", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            Match match = Regex.Match(url, "(http://).[^/]*[?=/]", RegexOptions.IgnoreCase);
             httpRequest.Referer = match.Groups[0].Value;
             httpRequest.Method = "GET";
             HttpWebResponse httpResponse = null;
@@ -650,7 +650,7 @@ namespace MetaSearchEngine
             {
                 string pattern = @"http://(\S+)/(\S.*?)\b";
                 MatchCollection matches = Regex.Matches(str, pattern,
-                                          System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                                          RegexOptions.IgnoreCase);
                 // Each match is wrapped at its own place, last first, so the earlier indexes stay valid.
                 for (int j = matches.Count - 1; j >= 0; j--)
                 {
